@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace Assets.FenvilorLib.Unity3D.Animations.EasingFunction
+{
+	public class QuadraticEase : EasingFunctionBase
+	{
+
+	    protected override float Function(float t)
+	    {
+	        // Ease-in shape: t=0.5 gives 0.25.
+	        return t * t;
+	    }
+	}
+}

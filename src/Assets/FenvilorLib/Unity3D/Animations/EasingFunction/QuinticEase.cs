@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Assets.FenvilorLib.Unity3D.Animations.EasingFunction
+{
+	public class QuinticEase : EasingFunctionBase
+	{
+	    protected override float Function(float t)
+	    {
+	        // Ease-in shape: t=0.5 gives 0.03125.
+	        return t * t * t * t * t;
+	    }
+	}
+}
