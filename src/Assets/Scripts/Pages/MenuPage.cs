@@ -1,4 +1,3 @@
-using Assets.FenvilorLib.Unity3D.AppResources;
 using Assets.FenvilorLib.Unity3D.Application;
 using Assets.FenvilorLib.Unity3D.Pages;
 using Assets.FenvilorLib.Unity3D.Popup;

@@ -20,6 +20,8 @@ namespace Assets.FenvilorLib.Unity3D.Animations
         
         public override void InitAnimation()
         {
+			base.InitAnimation();
+
 			_dx = To.x - From.x;
 			_dy = To.y - From.y;
 			_dz = To.z - From.z;

@@ -1,10 +1,7 @@
 using System.Collections;
 using Assets.FenvilorLib.Unity3D.Input;
-using Assets.FenvilorLib.Unity3D.Localization;
 using Boomlagoon.JSON;
 using UnityEngine;
-using Assets.FenvilorLib.Unity3D.GUIInfo;
-using Assets.FenvilorLib.Unity3D.Localization.Resources;
 using Assets.FenvilorLib.Unity3D.LocalStorage;
 using Assets.FenvilorLib.Unity3D.Media;
 using Assets.FenvilorLib.Unity3D.MoreGames;
@@ -14,7 +11,6 @@ using Assets.FenvilorLib.Unity3D.Popup;
 using Assets.FenvilorLib.Unity3D.PromoCode;
 using Assets.FenvilorLib.Unity3D.SplashScreen;
 using Assets.FenvilorLib.Unity3D.Timer;
-using Assets.FenvilorLib.Unity3D.Widgets;
 using System;
 using Assets.FenvilorLib.Unity3D.RateApplication;
 using System.Collections.Generic;
@@ -311,7 +307,9 @@ namespace Assets.FenvilorLib.Unity3D.Application
 
         IEnumerator LoadImage(string imageUrl, Action<Texture> action)
         {
-            yield return null;
+            var www = new WWW(imageUrl);
+            yield return www;
+            action(string.IsNullOrEmpty(www.error) ? www.texture : null);
         }
 
         protected virtual void Start()
@@ -343,7 +341,10 @@ namespace Assets.FenvilorLib.Unity3D.Application
 
         protected virtual void Update()
         {
-
+            if (BackNavigationByEscape && UnityEngine.Input.GetKeyDown(KeyCode.Escape))
+            {
+                NavigationController.GoBack();
+            }
         }
 
         protected virtual void OnDisable() { }

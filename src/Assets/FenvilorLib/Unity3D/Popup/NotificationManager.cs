@@ -1,6 +1,7 @@
 using System.Collections;
 using Assets.FenvilorLib.Unity3D.Application;
 using Assets.FenvilorLib.Unity3D.Pages;
+using Boomlagoon.JSON;
 using UnityEngine;
 
 namespace Assets.FenvilorLib.Unity3D.Popup
@@ -21,11 +22,35 @@ namespace Assets.FenvilorLib.Unity3D.Popup
         public bool IsFetched = false;
         
         /// <summary>
-        /// Yields one frame and sets nothing; Notification stays as previously assigned.
+        /// Downloads the notice at url and keeps it unless it was shown before. A text notice is
+        /// fetched at once; an image notice once its picture has been downloaded.
         /// </summary>
         public IEnumerator FetchNotification(string url, ApplicationBase applicationBase)
         {
-            yield return null;
+            var www = new WWW(url);
+            yield return www;
+            if (!string.IsNullOrEmpty(www.error))
+                yield break;
+
+            var json = JSONObject.Parse(www.text);
+            if (json == null)
+                yield break;
+
+            NotificationBase notification;
+            if (json.GetString("type") == "image")
+                notification = new ImageNotification(json);
+            else
+                notification = new TextNotification(json);
+
+            if (notification.IsShown())
+                yield break;
+
+            Notification = notification;
+            var imageNotification = notification as ImageNotification;
+            if (imageNotification != null)
+                FetchBackgroundImage(imageNotification, applicationBase);
+            else
+                IsFetched = true;
         }
 
         public void FetchBackgroundImage(ImageNotification notification, ApplicationBase applicationBase)
