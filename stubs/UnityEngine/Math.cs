@@ -134,8 +134,6 @@ namespace UnityEngine
             this.z = z;
             this.w = w;
         }
-
-        public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
     }
 
     public struct Color
@@ -186,12 +184,9 @@ namespace UnityEngine
         public const float PI = (float)Math.PI;
 
         public static float Min(float a, float b) { return a < b ? a : b; }
-        public static float Max(float a, float b) { return a > b ? a : b; }
-        public static float Abs(float f) { return Math.Abs(f); }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-        public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
     }
 }
