@@ -57,12 +57,8 @@ namespace Assets.FenvilorLib.Unity3D.Media
             Array.Copy(names, 1, rest, 0, rest.Length);
             _lineTimer = _root.AddComponent<DispatcherTimer>();
             _lineTimer.Interval = GetSoundDuration(names[0]) + OffsetTime;
-            _lineTimer.Tick += delegate
-            {
-                UnityEngine.Object.Destroy(_lineTimer);
-                _lineTimer = null;
-                PlaySoundsLine(rest);
-            };
+            // The next call's StopLine removes this timer.
+            _lineTimer.Tick += delegate { PlaySoundsLine(rest); };
             _lineTimer.Begin();
         }
 
