@@ -91,7 +91,7 @@ namespace Tests
         }
 
         [Fact]
-        public void News_APictureNoticeWaitsForItsPicture_AndABrokenNoticeShowsNothing()
+        public void News_APictureNoticeWaitsForItsPicture_AndABrokenNoticeShowsNothingAndTheGameGoesOn()
         {
             using (var server = new NewsServer())
             {
@@ -118,6 +118,16 @@ namespace Tests
                 Start(news);
                 Scene.Wait(0.2f);
                 Assert.DoesNotContain("PopUp", Scene.Screen());
+
+                // A notice with a field missing throws in its script, which ends there as in Unity.
+                ExpectedError = "System.NullReferenceException";
+                server.Files["/google_free/colors/notification.json"] = System.Text.Encoding.UTF8.GetBytes("{\"id\": \"x\", \"type\": \"text\"}");
+                Start(news);
+                Scene.Wait(0.2f);
+                Assert.Contains("Error: " + ExpectedError, Printed());
+                Assert.DoesNotContain("PopUp", Scene.Screen());
+                Assert.True(Scene.Tap("Learn", 1));
+                Assert.Contains("LearnPage", Scene.Screen());
             }
         }
 

@@ -21,6 +21,13 @@ namespace Tests
         private readonly StringWriter _output = new StringWriter();
         private readonly TextWriter _console = Console.Out;
         protected readonly string DataDir = Path.Combine(Path.GetTempPath(), "colors-tests", Guid.NewGuid().ToString("N"));
+        private int _read;
+
+        /// <summary>
+        /// The engine prints a script's exception and goes on, as Unity does; the test fails on
+        /// any other than this one.
+        /// </summary>
+        protected string ExpectedError;
 
         protected GameTest()
         {
@@ -51,8 +58,9 @@ namespace Tests
         protected string Printed()
         {
             var text = _output.ToString();
-            _output.GetStringBuilder().Clear();
-            return text;
+            var since = text.Substring(_read);
+            _read = text.Length;
+            return since;
         }
 
         /// <summary>
@@ -70,6 +78,8 @@ namespace Tests
         {
             Console.SetOut(_console);
             Directory.Delete(DataDir, true);
+            foreach (Match error in Regex.Matches(_output.ToString(), "^Error: ([\\w.]+Exception)", RegexOptions.Multiline))
+                Assert.Equal(ExpectedError, error.Groups[1].Value);
         }
     }
 }

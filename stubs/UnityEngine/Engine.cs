@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -298,18 +297,35 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// An exception of the game's code comes out as itself, not wrapped by reflection.
+        /// An exception of the game's code is printed, as the player logs it, and the frame goes
+        /// on.
         /// </summary>
-        static object Invoke(MethodInfo method, object target, object[] args)
+        static void Invoke(MethodInfo method, object target, object[] args)
         {
             try
             {
-                return method.Invoke(target, args);
+                method.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
+                Debug.LogError(e.InnerException);
+            }
+        }
+
+        /// <summary>
+        /// One step of a routine; false when it has ended, by its last step or by an exception,
+        /// which is printed.
+        /// </summary>
+        static bool MoveNext(IEnumerator routine)
+        {
+            try
+            {
+                return routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e);
+                return false;
             }
         }
 
@@ -318,7 +334,7 @@ namespace UnityEngine
             var coroutine = new Coroutine();
             coroutine.owner = owner;
             coroutine.routine = routine;
-            if (routine.MoveNext())
+            if (MoveNext(routine))
                 coroutines.Add(coroutine);
             else
                 coroutine.done = true;
@@ -342,16 +358,8 @@ namespace UnityEngine
                 var inner = coroutine.routine.Current as Coroutine;
                 if (inner != null && !inner.done)
                     continue;
-                var more = false;
-                try
-                {
-                    more = coroutine.routine.MoveNext();
-                }
-                finally
-                {
-                    if (!more)
-                        Finish(coroutine);
-                }
+                if (!MoveNext(coroutine.routine))
+                    Finish(coroutine);
             }
         }
 
