@@ -71,16 +71,24 @@ namespace Tests
         }
 
         [Fact]
-        public void RatePrompt_ComesByItselfAfterTheThirdLaunchOnceThreeDaysHavePassed_AndOnlyOnce()
+        public void RatePrompt_ComesByItselfAfterTheThirdLaunchMoreThanThreeDaysAfterTheFirst_AndOnlyOnce()
         {
-            for (var launch = 1; launch <= 4; launch++)
+            // Time passes by moving the first launch's stamp back.
+            Action<int> daysPass = days =>
+            {
+                var first = DateTime.Parse(PlayerPrefs.GetString("first_launch"), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+                PlayerPrefs.SetString("first_launch", first.AddDays(-days).ToString("o", CultureInfo.InvariantCulture));
+                PlayerPrefs.Save();
+            };
+            Start();
+            daysPass(2);
+            for (var launch = 2; launch <= 4; launch++)
             {
                 Start();
                 Assert.DoesNotContain("Like This App?", Scene.Screen());
             }
-            PlayerPrefs.SetString("first_launch", DateTime.Now.AddDays(-4).ToString("o", CultureInfo.InvariantCulture));
-            PlayerPrefs.Save();
 
+            daysPass(2);
             Start();
             Assert.Contains("Title \"Like This App?\"", Scene.Screen());
             Scene.Tap("CancelButton", 1);

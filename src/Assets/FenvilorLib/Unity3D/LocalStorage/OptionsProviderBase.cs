@@ -25,7 +25,11 @@ namespace Assets.FenvilorLib.Unity3D.LocalStorage
         public int LaunchCount
         {
             get { return PlayerPrefs.GetInt(LaunchCountKey, 0); }
-            set { SetInt(LaunchCountKey, value); }
+            set
+            {
+                StampFirstLaunch();
+                SetInt(LaunchCountKey, value);
+            }
         }
 
         public bool MbRateWasShowed
@@ -35,17 +39,14 @@ namespace Assets.FenvilorLib.Unity3D.LocalStorage
         }
 
         /// <summary>
-        /// Set to the time of the first read, so it marks the first launch.
+        /// The time of the first launch, stamped when the launch count is first saved (or at this
+        /// read, if it is still missing).
         /// </summary>
         public DateTime FirstLaunch
         {
             get
             {
-                if (!PlayerPrefs.HasKey(FirstLaunchKey))
-                {
-                    PlayerPrefs.SetString(FirstLaunchKey, DateTime.Now.ToString("o", CultureInfo.InvariantCulture));
-                    PlayerPrefs.Save();
-                }
+                StampFirstLaunch();
                 return DateTime.Parse(PlayerPrefs.GetString(FirstLaunchKey), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
             }
         }
@@ -78,6 +79,14 @@ namespace Assets.FenvilorLib.Unity3D.LocalStorage
         public void MarkPromoAsShown(string promo)
         {
             SetBool(PromoPrefix + promo, true);
+        }
+
+        private static void StampFirstLaunch()
+        {
+            if (PlayerPrefs.HasKey(FirstLaunchKey))
+                return;
+            PlayerPrefs.SetString(FirstLaunchKey, DateTime.Now.ToString("o", CultureInfo.InvariantCulture));
+            PlayerPrefs.Save();
         }
 
         private static bool GetBool(string key)
