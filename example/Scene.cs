@@ -258,9 +258,9 @@ namespace Example
         }
 
         /// <summary>
-        /// Presses the n-th active object of that name (or its first active descendant with an
-        /// enabled collider), holds it for the given time and releases it, as NGUI does: OnPress
-        /// true, OnPress false, OnClick. False when there is nothing to press.
+        /// Presses the n-th object of that name a finger could reach (or its first active
+        /// descendant with an enabled collider), holds it for the given time and releases it, as
+        /// NGUI does: OnPress true, OnPress false, OnClick. False when there is nothing to press.
         /// </summary>
         public static bool Hold(string name, float seconds, int n)
         {
@@ -328,10 +328,35 @@ namespace Example
 
         private static GameObject Find(string name, int n)
         {
-            var found = Active(name);
+            var found = Active(name).FindAll(Uncovered);
             if (n < 1 || found.Count < n)
                 return null;
             return WithCollider(found[n - 1].transform);
+        }
+
+        /// <summary>
+        /// Whether a finger could reach the object: while the splash shows, nothing under it; while
+        /// popups are open, only what lies in the newest, as its full-screen back stops the touch.
+        /// </summary>
+        private static bool Uncovered(GameObject go)
+        {
+            // A popup opens as the last child of the page on screen, so the newest comes last.
+            PopUpBase newest = null;
+            foreach (var root in Engine.Roots)
+            {
+                if (root.GetComponentInChildren<SplashScreenPage>() != null)
+                    return false;
+                foreach (var popUp in root.GetComponentsInChildren<PopUpBase>(false))
+                    newest = popUp;
+            }
+            if (newest == null)
+                return true;
+            for (var t = go.transform; t != null; t = t.parent)
+            {
+                if (t == newest.transform)
+                    return true;
+            }
+            return false;
         }
 
         private static GameObject WithCollider(Transform transform)

@@ -29,6 +29,7 @@ namespace Tests
             Assert.Contains("Flurry: start session COLORS_GOOGLE", Printed());
             Assert.Contains("Splash(Clone)", Scene.Screen());
             Assert.DoesNotContain("Warning!", Scene.Screen());
+            Assert.False(Scene.Tap("Learn", 1));
 
             Scene.Wait(4);
 
@@ -152,10 +153,12 @@ namespace Tests
         }
 
         [Fact]
-        public void Activation_BlocksAnEmptyCodeAndRefusesAWrongOne()
+        public void Activation_CoversTheGameBlocksAnEmptyCodeAndRefusesAWrongOne()
         {
             Start(app => app.UseActivationCode = true);
             Assert.Contains("Title \"Please Activate Your Copy\"", Scene.Screen());
+            Assert.False(Scene.Tap("Learn", 1));
+            Assert.DoesNotContain("LearnPage", Scene.Screen());
             Assert.False(Scene.Tap("OkButton", 1));
 
             Scene.Type("Input", "ABC-123");
@@ -164,7 +167,7 @@ namespace Tests
 
             Scene.Back();
             Assert.Contains("Invalid activation code", Scene.Screen());
-            Scene.Tap("OkButton", 2);
+            Assert.True(Scene.Tap("OkButton", 1));
             var screen = Scene.Screen();
             Assert.DoesNotContain("Invalid activation code", screen);
             Assert.Contains("Please Activate Your Copy", screen);
