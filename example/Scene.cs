@@ -328,35 +328,38 @@ namespace Example
 
         private static GameObject Find(string name, int n)
         {
-            var found = Active(name).FindAll(Uncovered);
+            var found = Active(name).FindAll(Reachable());
             if (n < 1 || found.Count < n)
                 return null;
             return WithCollider(found[n - 1].transform);
         }
 
         /// <summary>
-        /// Whether a finger could reach the object: while the splash shows, nothing under it; while
-        /// popups are open, only what lies in the newest, as its full-screen back stops the touch.
+        /// What a finger could reach now: while the splash shows, nothing under it; while popups
+        /// are open, only what lies in the newest, as its full-screen back stops the touch.
         /// </summary>
-        private static bool Uncovered(GameObject go)
+        private static Predicate<GameObject> Reachable()
         {
             // A popup opens as the last child of the page on screen, so the newest comes last.
             PopUpBase newest = null;
             foreach (var root in Engine.Roots)
             {
                 if (root.GetComponentInChildren<SplashScreenPage>() != null)
-                    return false;
+                    return go => false;
                 foreach (var popUp in root.GetComponentsInChildren<PopUpBase>(false))
                     newest = popUp;
             }
             if (newest == null)
-                return true;
-            for (var t = go.transform; t != null; t = t.parent)
+                return go => true;
+            return go =>
             {
-                if (t == newest.transform)
-                    return true;
-            }
-            return false;
+                for (var t = go.transform; t != null; t = t.parent)
+                {
+                    if (t == newest.transform)
+                        return true;
+                }
+                return false;
+            };
         }
 
         private static GameObject WithCollider(Transform transform)
