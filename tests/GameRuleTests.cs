@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using Assets.FenvilorLib.Unity3D.Application;
+using Assets.FenvilorLib.Unity3D.MoreGames;
 using Assets.FenvilorLib.Unity3D.Popup;
 using Assets.FenvilorLib.Unity3D.ResourcesHelpers;
 using Assets.Scripts;
@@ -34,11 +35,14 @@ namespace Tests
         }
 
         [Fact]
-        public void ExitPromotion_IsOfferedOnceARun_AndAPromoMarkedShownIsNotOfferedAgain()
+        public void ExitPromotion_IsOfferedOnceARun_AndAPromoMarkedShownOrWithNoStoreDataIsNotOffered()
         {
             Action<App> promote = app => app.ShowPromotion = true;
+            var promos = AppData.GetAllApps()[0].Promos;
+            promos.Insert(0, "letters");
             Start(promote);
             Scene.Back();
+            promos.Remove("letters");
             Assert.Contains("Picture [shapes]", Scene.Screen());
             Scene.Back();
             Assert.DoesNotContain("ImagePopUp", Scene.Screen());

@@ -41,7 +41,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Learn_PaintsTheTappedColourAndSaysIt()
+        public void Learn_PaintsTheTappedColourAndSaysIt_AlsoAfterLeavingWhileTheBrushMoves()
         {
             Start();
             Scene.Tap("Learn", 1);
@@ -56,6 +56,14 @@ namespace Tests
 
             Scene.Tap("BigSplash", 1);
             Assert.Equal("Sound: red\n", Printed());
+
+            Scene.Tap("Button blue", 1);
+            Scene.Back();
+            Scene.Tap("Learn", 1);
+            Printed();
+            Scene.Tap("Button pink", 1);
+            Scene.Wait(1);
+            Assert.Equal("Sound: splash\nSound: pink\n", Printed());
         }
 
         [Fact]

@@ -76,10 +76,11 @@ namespace Assets.Scripts.Pages
             ApplicationBase.MediaPlayer.StopAllSounds();
             ApplicationBase.MediaPlayer.Finalize();
 
-			// The storyboard is removed on leaving; Animation builds a new one only while it is
-			// null.
+			// The storyboard is removed on leaving, with any brush still moving; Animation builds
+			// a new one only while it is null.
 			if(_brashAnimation != null)
 				Destroy(_brashAnimation);
+			_animationInProcess = false;
             
             base.OnNavigatedFrom();
         }

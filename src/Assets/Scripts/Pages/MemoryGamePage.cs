@@ -193,6 +193,8 @@ namespace Assets.Scripts.Pages
             {
                 for (var j = 0; j < AmountButtonColumns; j++)
                 {
+                    // An odd cell count leaves the last cell without a card.
+                    if (i * AmountButtonColumns + j >= _colorsRange.Count) continue;
                     var buttonShowColor = Instantiate(FindButtonColorPrefub) as GameObject;
                     buttonShowColor.transform.parent = ButtonsPanel.transform;
                     var button = buttonShowColor.GetComponent<MemoryButton>();

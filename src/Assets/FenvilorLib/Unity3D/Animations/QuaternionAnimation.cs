@@ -29,7 +29,7 @@ namespace Assets.FenvilorLib.Unity3D.Animations
 
 			IsEnabled = true;
 			
-			if (_timeStateSec > _durationSec || Math.Abs(_dx) + Math.Abs(_dy) + Math.Abs(_dz) + Math.Abs(_dw) < 0)
+			if (_timeStateSec > _durationSec || Math.Abs(_dx) + Math.Abs(_dy) + Math.Abs(_dz) + Math.Abs(_dw) <= 0)
 			{
 				IsEnabled = false;
 			}

@@ -36,6 +36,9 @@ namespace Assets.FenvilorLib.Unity3D.Promotions
 
             foreach (var promo in promos)
             {
+                // A promo with no store data for either edition has no store page to show.
+                if (!fullBundleIds.ContainsKey(promo) && !liteBundleIds.ContainsKey(promo))
+                    continue;
                 if (fullBundleIds.ContainsKey(promo) && installedBundleIds.Contains(fullBundleIds[promo]))
                     continue;
                 if (liteBundleIds.ContainsKey(promo) && installedBundleIds.Contains(liteBundleIds[promo]))

@@ -130,15 +130,15 @@ namespace Assets.FenvilorLib.Unity3D.ResourcesHelpers
         }
 
         /// <summary>
-        /// FullPath must use forward slashes and contain a Resources folder; the result is relative
-        /// to the first one found, without extension.
+        /// FullPath must use forward slashes or the platform's separator and contain a Resources
+        /// folder; the result is relative to the first one found, without extension.
         /// </summary>
         public void UpdatePathForLoad()
         {
             var path = Path.GetDirectoryName(FullPath);
 
 
-            var list = path.Split(Path.AltDirectorySeparatorChar).ToList();
+            var list = path.Split(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar).ToList();
             if (!list.Contains("Resources"))
             {
                 Debug.LogError("ResourcesLoader on " + gameObject.name + " Please place the file " + Path.GetFileName(FullPath) + " inside the 'Resources' folder");
